@@ -51,6 +51,7 @@ public class MainMenu : MonoBehaviour {
 
 
         Texture2D screenTexture = new Texture2D(1080, 1080, TextureFormat.RGB24, true);
+        screenTexture.ReadPixels(new Rect(0, 0, 1080, 1080), 0, 0);
         screenTexture.Apply();
 
         // The file name is timestamped to the second, so two shares within one second get the same
@@ -58,6 +59,7 @@ public class MainMenu : MonoBehaviour {
         string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 
         Debug.Log(destination);
+        System.IO.File.WriteAllBytes(destination, screenTexture.EncodeToPNG());
         // The Android Java calls are skipped in the editor, where there is no Android activity.
         if (!Application.isEditor)
         {
@@ -72,8 +74,7 @@ public class MainMenu : MonoBehaviour {
             AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-            // shareText and gameLink are joined with no separator.
-            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + gameLink);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + "\n" + gameLink);
             intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

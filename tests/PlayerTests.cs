@@ -70,6 +70,19 @@ public class PlayerTests {
 		Assert.True(Engine.quit);
 	}
 
+	// The first tap's share is still running when the second comes.
+	[Fact]
+	public void ShareWritesAPngAndStartsTheSendActivityOnce() {
+		Play("MainMenu");
+		GameObject.Find("Share").GetComponent<Button>().onClick();
+		string printed = Play(null, "tap Share");
+		Assert.Single(Regex.Matches(printed, "startActivity"));
+		string png = Regex.Match(printed, @"extra.STREAM, file://(\S+\.png)\)").Groups[1].Value;
+		Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, File.ReadAllBytes(png).Take(8));
+		Assert.Contains("setAction(android.intent.action.SEND)", printed);
+		Assert.Contains("extra.TEXT, Download This Game\nDownload the game", printed);
+	}
+
 	[Fact]
 	public void LockLevelWritesLockedEntriesAndKeepsASavedOne() {
 		PlayerPrefs.SetInt("level1.5", 1);
