@@ -34,12 +34,12 @@ public class PlayerSelection : MonoBehaviour {
         if (SelectedPlayer ==1)
         {
             propelman.SetActive(true);
-            jenny.SetActive(true);
+            jenny.SetActive(false);
         }
         else if (SelectedPlayer== 2)
         {
             jenny.SetActive(true);
-            propelman.SetActive(true);
+            propelman.SetActive(false);
         }
         panel.SetActive(false);
         title.SetActive(true);

@@ -84,6 +84,21 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void ContinueShowsOnlyThePickedCharacter() {
+		Assert.Contains("Continue does not respond", Play("MainMenu", "tap Continue"));
+		Assert.Equal(1, PlayerPrefs.GetInt("SelectedChar"));
+		Play(null, "tap Character2", "tap Continue");
+		Assert.NotNull(GameObject.Find("Jenny"));
+		Assert.Null(GameObject.Find("Propelman"));
+		Assert.Null(GameObject.Find("CharacterPanel"));
+		Assert.NotNull(GameObject.Find("Title"));
+		Assert.Equal(2, PlayerPrefs.GetInt("SelectedChar"));
+		Play("MainMenu", "tap Character1", "tap Continue");
+		Assert.NotNull(GameObject.Find("Propelman"));
+		Assert.Null(GameObject.Find("Jenny"));
+	}
+
+	[Fact]
 	public void LockLevelWritesLockedEntriesAndKeepsASavedOne() {
 		PlayerPrefs.SetInt("level1.5", 1);
 		Play("World");
