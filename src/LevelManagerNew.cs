@@ -40,7 +40,7 @@ public class LevelManagerNew : MonoBehaviour {
         PlayerPrefs.DeleteAll();
     }
     /// <summary>
-    /// Only missing keys are set to 1; a key already saved as 0 keeps its button disabled.
+    /// Sets every level key to 1, also a key already saved as 0, and enables its button.
     /// </summary>
     void unlockalllevels()
     {
@@ -51,7 +51,7 @@ public class LevelManagerNew : MonoBehaviour {
             if (PlayerPrefs.HasKey("level"+i))
             {
                 Debug.Log("Key found at " + i + " and key is " + PlayerPrefs.GetInt("level" + i));
-
+                PlayerPrefs.SetInt("level" + i, 1);
             }
             else
             {

@@ -60,6 +60,7 @@ public class MainMenu : MonoBehaviour {
 
         Debug.Log(destination);
         System.IO.File.WriteAllBytes(destination, screenTexture.EncodeToPNG());
+        Destroy(screenTexture);
         // The Android Java calls are skipped in the editor, where there is no Android activity.
         if (!Application.isEditor)
         {
@@ -75,7 +76,7 @@ public class MainMenu : MonoBehaviour {
             AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText + "\n" + gameLink);
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
             // ------------------------------------------------ END

@@ -15,7 +15,7 @@ namespace UnityEngine {
 		public Rect(float x, float y, float width, float height) { }
 	}
 
-	public class Texture2D {
+	public class Texture2D : Object {
 		int width, height;
 		byte[] pixels;
 

@@ -7,13 +7,14 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		// Takes a GameObject out of the scene, sending OnDestroy to its scripts, or a component off its object.
+		// Takes a GameObject out of the scene, sending OnDestroy to its scripts, or a component off its object; a texture is left to the garbage collector.
 		public static void Destroy(Object obj) {
 			if (obj is Component component) {
 				component.gameObject.components.Remove(component);
 				return;
 			}
-			GameObject gameObject = (GameObject)obj;
+			if (!(obj is GameObject gameObject))
+				return;
 			Engine.objects.Remove(gameObject);
 			foreach (MonoBehaviour script in gameObject.GetComponents<MonoBehaviour>())
 				script.Send("OnDestroy");
