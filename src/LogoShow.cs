@@ -5,9 +5,9 @@ public class LogoShow : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        StartCoroutine(Example());
+        StartCoroutine(LoadMainMenuAfterDelay());
 	}
-    IEnumerator Example()
+    IEnumerator LoadMainMenuAfterDelay()
     {
 
         print(Time.time);
